@@ -1,0 +1,109 @@
+using UnityEngine;
+
+/// <summary>
+/// Receives animation events from the Animator on this object and forwards them to EnemyController.
+/// </summary>
+public class EnemyEvents : MonoBehaviour
+{
+    public EnemyController enemyController;
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+
+    public void WeaponActivated()
+    {
+        enemyController.WeaponActivated();
+    }
+
+    public void WeaponDeactivated()
+    {
+        enemyController.WeaponDeactivated();
+    }
+
+    public void IsInAttackAnimation()
+    {
+        enemyController.setIsInAttackAnimation(true);
+    }
+
+    public void IsNOTInAttackAnimation()
+    {
+        enemyController.setIsInAttackAnimation(false);
+    }
+
+    public void IsInRunningAnimation()
+    {
+        enemyController.setIsRunning(true);
+    }
+
+    public void IsNOTInRunningAnimation()
+    {
+        enemyController.setIsRunning(false);
+    }
+
+    public void IsInWalkingAnimation()
+    {
+        enemyController.setIsWalking(true);
+    }
+
+    public void IsNOTInWalkingAnimation()
+    {
+        enemyController.setIsWalking(false);
+    }
+
+    public void IsInFireAnimation()
+    {
+        enemyController.setIsFireing(true);
+    }
+
+    public void IsNOTInFireAnimation()
+    {
+        enemyController.setIsFireing(false);
+    }
+
+    /// <summary>
+    /// Pistol attack events set the firing flag, not the pistol attack flag, so the controller's
+    /// pistol attack lunge is never triggered from here.
+    /// </summary>
+    public void IsInAttackWithPistolAnimation()
+    {
+        enemyController.setIsFireing(true);
+    }
+
+    public void IsNOTInAttackWithPistolAnimation()
+    {
+        enemyController.setIsFireing(false);
+    }
+
+    public void PistolActivated()
+    {
+        enemyController.ActivatePistolAttack(true);
+    }
+
+    public void PistolDectivated()
+    {
+        enemyController.ActivatePistolAttack(false);
+    }
+
+    public void SpawnBullet()
+    {
+        enemyController.SpawnBullet();
+    }
+
+    public void BodyFall()
+    {
+        enemyController.PlayBodyFallSound();
+    }
+
+    public void PlayAttackSound()
+    {
+        enemyController.PlayAttackSound();
+    }
+}

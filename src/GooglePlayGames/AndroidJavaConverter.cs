@@ -1,0 +1,7 @@
+using GooglePlayGames.Native.PInvoke;
+using GooglePlayGames.BasicApi.Events;
+using GooglePlayGames.BasicApi;
+
+namespace GooglePlayGames
+{
+}

@@ -1,0 +1,5 @@
+using GooglePlayGames.BasicApi;
+
+namespace GooglePlayGames.BasicApi.Video
+{
+}
