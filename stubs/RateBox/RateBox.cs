@@ -1,5 +1,5 @@
 // Stand-in for the RateBox asset (PaperPlaneTools.RateBox): Show prints the rating prompt.
-// Stand-in-only, for tests: shownCount counts the prompts shown.
+// Stand-in-only, for tests: ShownCount counts the prompts shown.
 namespace PaperPlaneTools
 {
     public class RateBox
@@ -18,11 +18,11 @@ namespace PaperPlaneTools
             }
         }
 
-        public int shownCount { get; private set; }
+        public int ShownCount { get; private set; }
 
         public void Show()
         {
-            shownCount++;
+            ShownCount++;
             UnityEngine.Debug.Log("RateBox: Rate this app? [Rate] [Later] [Never]");
         }
     }

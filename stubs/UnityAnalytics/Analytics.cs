@@ -1,5 +1,5 @@
 // Stand-in for Unity Analytics (UnityEngine.Analytics): CustomEvent records each event and prints its name and data.
-// Stand-in-only, for tests: Analytics.recordedEvents (read, or Clear()).
+// Stand-in-only, for tests: Analytics.RecordedEvents (read it, or Clear() it).
 using System.Collections.Generic;
 
 namespace UnityEngine.Analytics
@@ -17,7 +17,7 @@ namespace UnityEngine.Analytics
             public IDictionary<string, object> data;
         }
 
-        public static readonly List<RecordedEvent> recordedEvents = new List<RecordedEvent>();
+        public static readonly List<RecordedEvent> RecordedEvents = new List<RecordedEvent>();
 
         public static AnalyticsResult CustomEvent(string customEventName)
         {
@@ -29,7 +29,7 @@ namespace UnityEngine.Analytics
             RecordedEvent recorded = new RecordedEvent();
             recorded.name = customEventName;
             recorded.data = eventData != null ? new Dictionary<string, object>(eventData) : new Dictionary<string, object>();
-            recordedEvents.Add(recorded);
+            RecordedEvents.Add(recorded);
 
             List<string> pairs = new List<string>();
             foreach (KeyValuePair<string, object> pair in recorded.data)
