@@ -276,12 +276,20 @@ namespace UnityEngine
 
         internal void Step()
         {
-            if (!routine.MoveNext())
+            bool more = false;
+            try
             {
-                done = true;
-                owner.coroutines.Remove(this);
-                return;
+                more = routine.MoveNext();
             }
+            finally
+            {
+                if (!more)
+                {
+                    done = true;
+                    owner.coroutines.Remove(this);
+                }
+            }
+            if (!more) return;
             waitingFor = routine.Current;
             if (waitingFor is WaitForSeconds) resumeAt = Time.time + ((WaitForSeconds)waitingFor).seconds;
         }
