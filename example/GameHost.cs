@@ -82,7 +82,8 @@ public static class GameHost
 
     private static Skill AddSkill(GameDataManager data, Enums.Skill type, float min, float max)
     {
-        var skill = new GameObject(type.ToString()).AddComponent<Skill>();
+        // Not named LIFES_COUNT etc.: GameObject.Find also sees kept objects, and the level HUD uses those names.
+        var skill = new GameObject("Skill " + type).AddComponent<Skill>();
         skill.transform.SetParent(data.transform);
         skill.type = type;
         skill.points_max = 5;

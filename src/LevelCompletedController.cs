@@ -186,7 +186,7 @@ public class LevelCompletedController : MonoBehaviour {
 			this.starsCount = 3;			
 		} else if (percentage > 0.25) {			
 			this.starsCount = 2;			
-		} else if (percentage > 0.1) {				
+		} else if (percentage > 0.1f) {				
 			this.starsCount = 1;	
 		}
 		return starsCount;

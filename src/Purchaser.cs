@@ -181,15 +181,8 @@ public class Purchaser : MonoBehaviour, IStoreListener
         if (productId == removeAds)
         {
             Debug.Log("Purchaser: ads removed");
-            if (GUIEventsManager.onAdsRemoved != null)
-            {
-                // MainMenu stores the flag and relabels the button.
-                GUIEventsManager.FireAdsRemovedEvent();
-            }
-            else
-            {
-                PlayerPrefs.SetInt(UserDataManager.KEY_ADS_REMOVED, 1);
-            }
+            // MainMenu stores the flag and relabels the button.
+            GUIEventsManager.FireAdsRemovedEvent();
         }
         else if (productId == donate1 || productId == donate2 || productId == donate3)
         {

@@ -156,7 +156,7 @@ public class RunnerResultController : MonoBehaviour {
     private void saveRunnerScore()
     {
        if (GooglePlayGames.PlayGamesPlatform.Instance.IsAuthenticated()) {
-            Social.ReportScore(runnerController.getTraveledDistance(), "LEADERBOARD_ID_PLACEHOLDER", (bool success) => { });
+            Social.ReportScore(runnerController.getTraveledDistance(), "YOUR_DISTANCE_LEADERBOARD_ID", (bool success) => { });
         }
     }
 

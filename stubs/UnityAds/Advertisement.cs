@@ -1,7 +1,9 @@
 // Stand-in for the Unity Ads SDK (UnityEngine.Advertisements): Initialize sets isInitialized; no ad is ever ready here;
 // Show reports ShowResult.Failed to ShowOptions.resultCallback.
-// Stand-in-only, for tests: Advertisement.TestOnlySetNextShowResult(result) makes the next Show report that result once.
+// Stand-in-only, for tests: Advertisement.TestOnlySetNextShowResult(result) makes the next Show report that result once;
+// Advertisement.Shown lists the placements asked to show, in order.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine.Advertisements
 {
@@ -21,6 +23,9 @@ namespace UnityEngine.Advertisements
     {
         private static bool initialized;
         private static ShowResult? nextShowResult;
+
+        // Stand-in-only: every placement Show was called with, in order.
+        public static readonly List<string> Shown = new List<string>();
 
         public static bool isInitialized
         {
@@ -45,6 +50,7 @@ namespace UnityEngine.Advertisements
 
         public static void Show(string placementId, ShowOptions showOptions)
         {
+            Shown.Add(placementId);
             ShowResult result = ShowResult.Failed;
             if (nextShowResult.HasValue)
             {

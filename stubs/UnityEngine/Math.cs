@@ -199,7 +199,7 @@ namespace UnityEngine
 
         public static float Range(float min, float max) { return min + (max - min) * value; }
 
-        public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
+        public static int Range(int min, int max) { return max == min ? min : max > min ? generator.Next(min, max) : generator.Next(max + 1, min + 1); }
 
         public static Quaternion rotation
         {
