@@ -31,7 +31,7 @@ public class SoundOnPlayerContact : MonoBehaviour {
             return;
         }
 
-        if (other.transform.tag == "Janosik" || other.transform.tag == "HorsePlayer") {
+        if (other.transform.tag == "Player" || other.transform.tag == "HorsePlayer") {
             soundPlayed = true;
             SoundManager.getInstance().PlaySound (soundOnPlayerContact);
         }

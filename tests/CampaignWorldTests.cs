@@ -98,6 +98,13 @@ public class CampaignWorldTests : GameTest
         Assert.Equal(1, Count("explosionPrefab(Clone)"));
         Assert.Contains("bombSound", Sounds());
 
+        var rock = new GameObject("Rock", typeof(BoxCollider2D)).AddComponent<SoundOnPlayerContact>();
+        rock.soundOnPlayerContact = new AudioClip { name = "rockSound" };
+        rock.transform.position = level.Player.transform.position;
+        Host.Step();
+        Host.Step();
+        Assert.Contains("rockSound", Sounds());
+
         var chain = new GameObject("StoneBlockOnChain").AddComponent<StoneBlockOnChain>();
         chain.fallingPart = Put("Stone", 0);
         chain.fallingPart.transform.position = new Vector3(0, 5);
