@@ -14,12 +14,8 @@ public static class GameHost
 {
     public static readonly string[] BuildOrder = BuildScenes();
 
-    /// <summary>Layouts of the scenes a host can build, by scene name.</summary>
-    public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>
-    {
-        { "InitScene", () => new GameObject("InitScene").AddComponent<InitScene>() },
-        { "MainMenuScene", BuildMainMenuScene },
-    };
+    /// <summary>Layouts of the scenes a host can build, by scene name; Setup starts them afresh.</summary>
+    public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
 
     private static string[] BuildScenes()
     {
@@ -35,6 +31,9 @@ public static class GameHost
     public static void Setup()
     {
         Host.Reset();
+        Scenes.Clear();
+        Scenes["InitScene"] = () => new GameObject("InitScene").AddComponent<InitScene>();
+        Scenes["MainMenuScene"] = BuildMainMenuScene;
         RegisterPrefabs();
         SceneManager.SetBuildOrder(BuildOrder);
         SceneManager.sceneLoaded -= OnSceneLoaded;

@@ -6,9 +6,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class EffectsAndDebugTests : GameTest, IDisposable
+public class EffectsAndDebugTests : GameTest
 {
-    private readonly Dictionary<string, Action> replaced = new Dictionary<string, Action>();
 
     private static T Add<T>(string name, params Type[] with) where T : Component
     {
@@ -106,37 +105,21 @@ public class EffectsAndDebugTests : GameTest, IDisposable
         Assert.Equal("Default", trail.GetComponent<TrailRenderer>().sortingLayerName);
     }
 
-    private void Use(string scene, Action layout)
-    {
-        Action previous;
-        if (!replaced.ContainsKey(scene)) replaced[scene] = GameHost.Scenes.TryGetValue(scene, out previous) ? previous : null;
-        GameHost.Scenes[scene] = layout;
-    }
-
-    public void Dispose()
-    {
-        foreach (var scene in replaced)
-        {
-            if (scene.Value == null) GameHost.Scenes.Remove(scene.Key);
-            else GameHost.Scenes[scene.Key] = scene.Value;
-        }
-    }
-
     [Fact]
     public void DebugScenesCountLoadByBuildIndexAndShowTestState()
     {
-        Use("DebuggingScene", () =>
+        GameHost.Scenes["DebuggingScene"] = () =>
         {
             var counter = new GameObject("Counter", typeof(Text)).AddComponent<Counter>();
             counter.GetComponent<Text>().text = "x 0";
             new GameObject("DebuggingScene").AddComponent<DebuggingScene>().counter = counter;
-        });
-        Use("TestScene", () =>
+        };
+        GameHost.Scenes["TestScene"] = () =>
         {
             new GameObject("SCENE_MANAGER").AddComponent<TestScene>().levelColor = Enums.BackgroundTheme.Red;
             new GameObject("Player") { tag = "Player" }.AddComponent<PlayerMovement>().enabled = false;
             new GameObject("TestDialog", typeof(Text)).AddComponent<TestDialog>();
-        });
+        };
         var finished = new List<Enums.Counters>();
         GUIEventsManager.CounterFinishedEventDelegate onFinished = finished.Add;
         GUIEventsManager.onCounterFinished += onFinished;

@@ -7,33 +7,14 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class LevelFlowTests : GameTest, IDisposable
+public class LevelFlowTests : GameTest
 {
-    private readonly Dictionary<string, Action> replaced = new Dictionary<string, Action>();
-
     public LevelFlowTests()
     {
-        Use("LevelSelectionScene", LevelFlowLayout.LevelSelection);
-        Use("LoadingScene", LevelFlowLayout.Loading);
-        Use("CharacterScene", LevelFlowLayout.Character);
-        Use("CutsceneScene", LevelFlowLayout.Cutscene);
-    }
-
-    /// <summary>Builds the scene with this layout for this test only.</summary>
-    private void Use(string scene, Action layout)
-    {
-        Action previous;
-        if (!replaced.ContainsKey(scene)) replaced[scene] = GameHost.Scenes.TryGetValue(scene, out previous) ? previous : null;
-        GameHost.Scenes[scene] = layout;
-    }
-
-    public void Dispose()
-    {
-        foreach (var scene in replaced)
-        {
-            if (scene.Value == null) GameHost.Scenes.Remove(scene.Key);
-            else GameHost.Scenes[scene.Key] = scene.Value;
-        }
+        GameHost.Scenes["LevelSelectionScene"] = LevelFlowLayout.LevelSelection;
+        GameHost.Scenes["LoadingScene"] = LevelFlowLayout.Loading;
+        GameHost.Scenes["CharacterScene"] = LevelFlowLayout.Character;
+        GameHost.Scenes["CutsceneScene"] = LevelFlowLayout.Cutscene;
     }
 
     /// <summary>The managers as the main menu leaves them: data loaded, language chosen.</summary>
@@ -51,7 +32,7 @@ public class LevelFlowTests : GameTest, IDisposable
     /// <summary>Goes from the chosen level through the loading scene into the level.</summary>
     private void PlayLevel(int index)
     {
-        Use("Level" + (index + 1), LevelFlowLayout.Level);
+        GameHost.Scenes["Level" + (index + 1)] = LevelFlowLayout.Level;
         PlayerPrefs.SetInt(UserDataManager.KEY_SELECTED_LEVEL_INDEX, index);
         GameManager.getInstance().LoadActualCampaignLevel(false);
         Host.Run(0.1f);

@@ -46,7 +46,7 @@ namespace UnityEngine
             get { return activeSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
-        internal bool IsScene { get { return !isPrefab && !destroyed; } }
+        internal bool IsScene { get { return !isPrefab && !isDestroyed; } }
 
         public void SetActive(bool value)
         {
@@ -85,7 +85,7 @@ namespace UnityEngine
                 foreach (Component c in t.gameObject.components.ToArray())
                 {
                     var b = c as Behaviour;
-                    if (b != null && !b.awoken && !b.destroyed) b.Wake();
+                    if (b != null && !b.awoken && !b.isDestroyed) b.Wake();
                 }
             }
         }
@@ -105,14 +105,14 @@ namespace UnityEngine
 
         public Component GetComponent(Type type)
         {
-            return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
+            return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.isDestroyed);
         }
 
         public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 
         public T[] GetComponents<T>()
         {
-            return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray();
+            return components.Where(c => c is T && !c.isDestroyed).Cast<T>().ToArray();
         }
 
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
@@ -155,7 +155,7 @@ namespace UnityEngine
             set { gameObject.tag = value; }
         }
 
-        internal override bool IsAlive() { return !destroyed && gameObject != null && !gameObject.destroyed; }
+        internal override bool IsAlive() { return !isDestroyed && gameObject != null && !gameObject.isDestroyed; }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
@@ -200,7 +200,7 @@ namespace UnityEngine
         {
             awoken = true;
             Host.Send(this, "Awake");
-            if (enabledValue && gameObject.activeInHierarchy && !destroyed) Host.Send(this, "OnEnable");
+            if (enabledValue && gameObject.activeInHierarchy && !isDestroyed) Host.Send(this, "OnEnable");
         }
 
         internal virtual void StopCoroutinesOnDisable() { }

@@ -56,11 +56,11 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> ActiveObjects()
         {
-            return live.Where(g => !g.destroyed && g.activeInHierarchy).ToList();
+            return live.Where(g => !g.isDestroyed && g.activeInHierarchy).ToList();
         }
 
         /// <summary>Every live scene object, active or not.</summary>
-        public static IEnumerable<GameObject> SceneObjects { get { return live.Where(g => !g.destroyed).ToList(); } }
+        public static IEnumerable<GameObject> SceneObjects { get { return live.Where(g => !g.isDestroyed).ToList(); } }
 
         /// <summary>Runs frames of dt unscaled seconds for the given time.</summary>
         public static void Run(float seconds, float dt = 1f / 60f)
@@ -98,9 +98,9 @@ namespace UnityEngine
 
         private static List<MonoBehaviour> Behaviours()
         {
-            return live.Where(g => !g.destroyed && g.activeInHierarchy)
+            return live.Where(g => !g.isDestroyed && g.activeInHierarchy)
                 .SelectMany(g => g.components.OfType<MonoBehaviour>())
-                .Where(b => b.awoken && b.enabled && !b.destroyed).ToList();
+                .Where(b => b.awoken && b.enabled && !b.isDestroyed).ToList();
         }
 
         private static void RunInvokesAndCoroutines()
@@ -109,7 +109,7 @@ namespace UnityEngine
             {
                 foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList())
                 {
-                    if (b.destroyed || go.destroyed) continue;
+                    if (b.isDestroyed || go.isDestroyed) continue;
                     foreach (var invoke in b.invokes.Where(i => i.Value <= Time.time).ToList())
                     {
                         b.invokes.Remove(invoke);
@@ -152,7 +152,7 @@ namespace UnityEngine
             foreach (Transform t in go.transform.SelfAndDescendants().ToList())
             {
                 foreach (Component c in t.gameObject.components.ToList()) DestroyComponent(c);
-                t.gameObject.destroyed = true;
+                t.gameObject.isDestroyed = true;
                 live.Remove(t.gameObject);
             }
         }
@@ -160,13 +160,13 @@ namespace UnityEngine
         private static void DestroyComponent(Component c)
         {
             var b = c as Behaviour;
-            if (b != null && b.awoken && !b.destroyed)
+            if (b != null && b.awoken && !b.isDestroyed)
             {
                 if (b.enabled && b.gameObject.activeInHierarchy) Send(b, "OnDisable");
                 Send(b, "OnDestroy");
             }
             if (c is MonoBehaviour) ((MonoBehaviour)c).coroutines.Clear();
-            c.destroyed = true;
+            c.isDestroyed = true;
         }
 
         internal static void UnloadScene()
@@ -187,7 +187,7 @@ namespace UnityEngine
         {
             foreach (Component c in go.components.ToList())
             {
-                if (c is MonoBehaviour && !c.destroyed) Send(c, message, args);
+                if (c is MonoBehaviour && !c.isDestroyed) Send(c, message, args);
             }
         }
 

@@ -12,7 +12,7 @@ namespace UnityEngine
         private static int nextInstanceId = 1;
         private readonly int instanceId = nextInstanceId++;
         private string objectName = "";
-        internal bool destroyed;
+        internal bool isDestroyed;
 
         public string name
         {
@@ -22,7 +22,7 @@ namespace UnityEngine
 
         public int GetInstanceID() { return instanceId; }
 
-        internal virtual bool IsAlive() { return !destroyed; }
+        internal virtual bool IsAlive() { return !isDestroyed; }
 
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
         public override bool Equals(object other) { return other is Object ? this == (Object)other : base.Equals(other); }
