@@ -131,40 +131,29 @@ namespace GooglePlayGames
 
         public void ShowAchievementsUI()
         {
-            string text;
-            if (!IsAuthenticated())
+            List<string> lines = new List<string>();
+            foreach (KeyValuePair<string, double> achievement in achievements)
             {
-                text = "Play Games: not signed in, no achievements UI";
+                lines.Add(achievement.Key + " " + achievement.Value + "%");
             }
-            else
-            {
-                List<string> lines = new List<string>();
-                foreach (KeyValuePair<string, double> achievement in achievements)
-                {
-                    lines.Add(achievement.Key + " " + achievement.Value + "%");
-                }
-                text = "Play Games achievements UI: " + (lines.Count > 0 ? string.Join(", ", lines) : "none reported");
-            }
-            shownUI.Add(text);
-            Debug.Log(text);
+            ShowUI("achievements", "achievements", lines, "none reported");
         }
 
         public void ShowLeaderboardUI()
         {
-            string text;
-            if (!IsAuthenticated())
+            List<string> lines = new List<string>();
+            foreach (KeyValuePair<string, long> board in bestScores)
             {
-                text = "Play Games: not signed in, no leaderboard UI";
+                lines.Add(board.Key + " best " + board.Value);
             }
-            else
-            {
-                List<string> lines = new List<string>();
-                foreach (KeyValuePair<string, long> board in bestScores)
-                {
-                    lines.Add(board.Key + " best " + board.Value);
-                }
-                text = "Play Games leaderboards UI: " + (lines.Count > 0 ? string.Join(", ", lines) : "no scores");
-            }
+            ShowUI("leaderboards", "leaderboard", lines, "no scores");
+        }
+
+        private void ShowUI(string screen, string signedOutName, List<string> lines, string empty)
+        {
+            string text = !IsAuthenticated()
+                ? "Play Games: not signed in, no " + signedOutName + " UI"
+                : "Play Games " + screen + " UI: " + (lines.Count > 0 ? string.Join(", ", lines) : empty);
             shownUI.Add(text);
             Debug.Log(text);
         }

@@ -229,7 +229,7 @@ namespace UnityEngine
                 Errors.Add(e.InnerException);
                 Debug.LogError(e.InnerException.ToString());
             }
-            catch (Exception e) when (!(e is TargetInvocationException))
+            catch (Exception e)
             {
                 Errors.Add(e);
                 Debug.LogError(e.ToString());
