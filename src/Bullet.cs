@@ -43,7 +43,6 @@ public class Bullet : MonoBehaviour
 
     void TotallyDestroy()
     {
-        // Removes only this component; the bullet object stays.
-        Destroy(this);
+        Destroy(gameObject);
     }
 }

@@ -66,13 +66,13 @@ public class CutsceneSceneManager  : MonoBehaviour {
 
         if (actualTextIndex >= textsCount)
         {
+            MyAnalytics.LevelCompleted();
+
             // The level index is advanced before the campaign level is loaded, so the level after
             // this cutscene is the one that loads.
             int selectedLevelIndex = PlayerPrefs.GetInt(UserDataManager.KEY_SELECTED_LEVEL_INDEX);
             selectedLevelIndex++;
             PlayerPrefs.SetInt(UserDataManager.KEY_SELECTED_LEVEL_INDEX, selectedLevelIndex);
-
-            MyAnalytics.LevelCompleted();
 
             GameManager.getInstance().LoadActualCampaignLevel(false);
         }

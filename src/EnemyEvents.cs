@@ -68,18 +68,14 @@ public class EnemyEvents : MonoBehaviour
         enemyController.setIsFireing(false);
     }
 
-    /// <summary>
-    /// Pistol attack events set the firing flag, not the pistol attack flag, so the controller's
-    /// pistol attack lunge is never triggered from here.
-    /// </summary>
     public void IsInAttackWithPistolAnimation()
     {
-        enemyController.setIsFireing(true);
+        enemyController.setIsAttackingWithPistol(true);
     }
 
     public void IsNOTInAttackWithPistolAnimation()
     {
-        enemyController.setIsFireing(false);
+        enemyController.setIsAttackingWithPistol(false);
     }
 
     public void PistolActivated()

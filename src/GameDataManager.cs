@@ -403,6 +403,7 @@ public class GameDataManager : MonoBehaviour {
     public void ResetCoinsEarnedInLevel()
     {
         coinsEarnedInLevel = 0;
+        coinsTotal = UserDataManager.getInstance().getTotalCoins();
     }
 
     public int getCoinsEarnedInLevel()

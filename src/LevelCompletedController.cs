@@ -172,13 +172,13 @@ public class LevelCompletedController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// percentage is coins earned / minimum for 5 stars. 5 stars need strictly more than that
-	/// minimum, so exactly 1.0 gives 4. Example: 12 of 20 = 0.6 gives 3, and 0.1 or less gives 0.
+	/// percentage is coins earned / minimum for 5 stars. 5 stars need at least that
+	/// minimum, so exactly 1.0 gives 5. Example: 12 of 20 = 0.6 gives 3, and 0.1 or less gives 0.
 	/// This also writes the starsCount field.
 	/// </summary>
 	int getStarsCount(float percentage) {
 		this.starsCount = 0;
-		if(percentage > 1)
+		if(percentage >= 1)
 			this.starsCount = 5;
 		else if (percentage > 0.75f) {			
 			this.starsCount = 4;			
@@ -335,7 +335,7 @@ public class LevelCompletedController : MonoBehaviour {
 	}
 
 	void PlayStarSound () {
-		SoundManager.getInstance().PlaySound(SoundManager.getInstance().winSound, true);
+		SoundManager.getInstance().PlaySound(SoundManager.getInstance().winSound, startPitch + pitchStep * starIndex);
 		starIndex++;
 	}
 

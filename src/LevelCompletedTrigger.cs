@@ -5,10 +5,10 @@ public class LevelCompletedTrigger : MonoBehaviour {
 	private bool levelCompleted = false;
 
 	/// <summary>
-	/// Guarded so the event fires only for the first collider of any kind that enters.
+	/// Guarded so the event fires only once, for the player.
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D other) {
-		if (levelCompleted) {
+		if (levelCompleted || other.transform.tag != "Player") {
 			return;
 		}
 

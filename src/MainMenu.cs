@@ -187,10 +187,8 @@ public class MainMenu : MonoBehaviour, ISceneManager
         }
         showCanvas(settingsCanvas,false);
 
-        // Random.Range with ints excludes the upper bound, so this yields 0 to 4. Any value
-        // without a matching case in the sprite getters falls back to the orange sprites and
-        // leaves coinsText at its current colour.
-        int randomTheme = Random.Range(0, 5);
+        // Random.Range with ints excludes the upper bound, so this yields one of the 4 themes.
+        int randomTheme = Random.Range(0, 4);
         selectedBackgroundTheme = (Enums.BackgroundTheme)randomTheme;
         updateBackgroundTheme();
 
@@ -758,7 +756,9 @@ public class MainMenu : MonoBehaviour, ISceneManager
     {
         Enums.Language actualLanguage = (Enums.Language)System.Enum.Parse(typeof(Enums.Language), PlayerPrefs.GetString("selectedLanguage"));
         // The event fires now and again after 0.5 s through DelayedLanguageEvent, so listeners
-        // that subscribe within that time still receive the language.
+        // that subscribe within that time still receive the language. GameDataManager is created
+        // first, so its font follows the language on the first menu too.
+        GameDataManager.getInstance();
         GUIEventsManager.FireLanguageChangedEvent(actualLanguage);
         Invoke("DelayedLanguageEvent", 0.5f);
         UnityEngine.Debug.LogWarning("FireLanguageChangedEvent: " + actualLanguage);

@@ -792,11 +792,11 @@ public class PlayerMovement : MonoBehaviour, IPlayer
 			upArrowPressed = false;
 		}
 
-		if (attackPressed && !delayForAttack && grounded && !inClimbingAnimation)
+		if ((attackPressed || actionPressed) && !delayForAttack && grounded && !inClimbingAnimation)
 		{
 			bool alreadyDone = false;
 
-			// Next to a mechanic trigger in the right position, the attack button works that
+			// Next to a mechanic trigger in the right position, the attack or action button works that
 			// trigger instead of swinging, and no attack cooldown starts.
 			if (isNearMechanicTrigger && actualMechanicTrigger != null && actualMechanicTrigger.playerInCorrectPosition()) {
 				actualMechanicTrigger.onTriggerPressed ();

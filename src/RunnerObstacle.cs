@@ -82,8 +82,8 @@ public class RunnerObstacle : MonoBehaviour, IRunnerObstacle {
 
 	int getCoinsCountToCreate(int probability, int maxCoinsCount){
 		if (probability > Random.Range (0, 100)) {
-			// The upper bound is exclusive: Easy gives 1, Medium 1 to 2, Hard 1 to 4.
-			return Random.Range (1, maxCoinsCount);
+			// The upper bound is exclusive, so + 1 lets maxCoinsCount itself come.
+			return Random.Range (1, maxCoinsCount + 1);
 		} else {
 			return 0;
 		}

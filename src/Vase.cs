@@ -60,8 +60,10 @@ public class Vase : MonoBehaviour
 
     private void OnCollisionEnter2D(Collision2D other)
     {
-        // Unlike the trigger path this has no destroyed check, so collisions can break the vase
-        // again.
+        if (destroyed)
+        {
+            return;
+        }
         if (other.transform.tag == "PlayerWeapon" || other.transform.tag == "Bullet" || other.transform.tag == "PlayerFlyingWeapon")
         {
             DestroyVase();

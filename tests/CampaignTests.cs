@@ -145,6 +145,36 @@ public class CampaignTests : GameTest
     }
 
     [Fact]
+    public void AVaseBreaksOnceWhateverHitsIt()
+    {
+        CampaignLayout level = Open("Level3");
+        GameObject vase = Put("Vase", 20, typeof(SpriteRenderer), typeof(Vase));
+        vase.GetComponent<BoxCollider2D>().isTrigger = false;
+        Spawner(vase, level.Coin);
+        GameHost.Fill(vase.GetComponent<Vase>());
+        Host.Step();
+        for (int shot = 0; shot < 2; shot++)
+        {
+            Object.Instantiate(level.Bullet, vase.transform.position, Quaternion.identity);
+            Host.Step();
+        }
+        Assert.Equal(1, Count("Coin(Clone)"));
+    }
+
+    [Fact]
+    public void TheLevelEndCompletesTheLevelForThePlayerOnly()
+    {
+        CampaignLayout level = Open("Level3");
+        GameObject end = Put("LevelEnd", 3, typeof(LevelCompletedTrigger));
+        GamePlayEventsManager.FireGoldPickupEvent();
+        Host.SendToObject(end, "OnTriggerEnter2D", level.Weapon);
+        Assert.Equal(0, PlayerPrefs.GetInt(UserDataManager.KEY_TOTAL_COINS));
+        level.Controls.RightButtonPressed();
+        Host.Run(1f);
+        Assert.Equal(1, PlayerPrefs.GetInt(UserDataManager.KEY_TOTAL_COINS));
+    }
+
+    [Fact]
     public void FourEnergyActivateMagicThatThrowsTheAxeCountsDownAndEnds()
     {
         PlayerPrefs.SetInt(UserDataManager.KEY_ENERGY_COLLECTED, 4);

@@ -26,6 +26,11 @@ public class CampaignWorldTests : GameTest
         Assert.Equal(-1f, gunner.transform.localScale.x);
         Host.Send(gunner.GetComponent<EnemyEvents>(), "SpawnBullet");
         Assert.Equal(1, Count("Bullet(Clone)"));
+        Host.Step();
+        Assert.Equal(0, Count("Bullet(Clone)"));
+        Host.Send(gunner.GetComponent<EnemyEvents>(), "IsInAttackWithPistolAnimation");
+        Host.Step();
+        Assert.True(gunner.animator.GetBool("isFire"));
 
         Host.SendToObject(soldier.gameObject, "OnTriggerEnter2D", level.Weapon);
         Host.Step();
@@ -202,9 +207,9 @@ public class CampaignWorldTests : GameTest
         Assert.True(level.Hud["CONTROLS_ACTION"].gameObject.activeSelf);
         Assert.False(attack.gameObject.activeSelf);
         Assert.Equal(GameDataManager.getInstance().usableObjectColor, leverObject.GetComponent<UsableObjectHighlight>().objectsToHighlight[0].color);
-        level.Controls.AttackButtonPressed();
+        level.Controls.ActionButtonPressed();
         Host.Step();
-        level.Controls.AttackButtonUnpressed();
+        level.Controls.ActionButtonUnpressed();
         Assert.Equal(0.5f, level.Player.transform.position.x);
         Assert.Contains("doPullLever", level.Player.animator.Triggers);
         Host.SendToObject(fence.gameObject, "OnTriggerEnter2D", level.Weapon);

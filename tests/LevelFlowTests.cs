@@ -193,6 +193,7 @@ public class LevelFlowTests : GameTest
         cutscene.NextButtonPressed();
         Host.Step();
         Assert.Equal(1, Pref(UserDataManager.KEY_SELECTED_LEVEL_INDEX));
+        Assert.Equal(0, UnityEngine.Analytics.Analytics.RecordedEvents.Single(e => e.name == "level_complete").data["level_index"]);
         Assert.Equal("LoadingScene", ActiveScene);
         Assert.Equal("Level2", GameManager.getInstance().getSceneNameToLoad());
     }
@@ -267,6 +268,7 @@ public class LevelFlowTests : GameTest
         Assert.Equal(new[] { "start" }, completed.coin3Animator.Triggers);
         Assert.Empty(completed.coin4Animator.Triggers);
         Assert.Equal(3, sound.efxSourceConstantPitch.Played.Count(clip => clip == sound.winSound));
+        Assert.Equal(0.85f + 0.06f * 2, sound.efxSourceConstantPitch.pitch, 3);
         Assert.Equal("Very Good", completed.resultText.text);
         Assert.Equal(3, UserDataManager.getInstance().getStarsReached(5));
         Assert.Equal(112, Pref(UserDataManager.KEY_TOTAL_COINS));
@@ -285,8 +287,7 @@ public class LevelFlowTests : GameTest
     [InlineData(6, 2)]
     [InlineData(11, 3)]
     [InlineData(16, 4)]
-    [InlineData(20, 4)]
-    [InlineData(21, 5)]
+    [InlineData(20, 5)]
     public void StarsComeFromCoinsAgainstTheLevelTarget(int coins, int stars)
     {
         StartGame();

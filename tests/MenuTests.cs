@@ -66,6 +66,15 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void FirstMenuOfALaunchTakesTheSavedLanguagesFontAndOneOfTheFourThemes()
+    {
+        PlayerPrefs.SetString(UserDataManager.KEY_LANGUAGE, "SK");
+        MainMenu menu = Menu();
+        Assert.Same(GameDataManager.getInstance().slovakFont, menu.donateText.font);
+        for (int i = 0; i < 20; i++) Assert.True(System.Enum.IsDefined(typeof(Enums.BackgroundTheme), Menu().getThemeColor()));
+    }
+
+    [Fact]
     public void LanguageButtonsWrapAround()
     {
         MainMenu menu = Menu();

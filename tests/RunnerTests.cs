@@ -104,6 +104,12 @@ public class RunnerTests : GameTest
         Assert.Equal("MainMenuScene", GameManager.getInstance().getSceneNameToLoad());
         Assert.Equal(0, PlayerPrefs.GetInt(UserDataManager.KEY_RUNNER_COUNTER_TRYING));
         Assert.Equal("runner_exit", UnityEngine.Analytics.Analytics.RecordedEvents.Last().name);
+
+        // The campaign goes on from the total the run stored.
+        CampaignLayout.Open("Level3");
+        GamePlayEventsManager.FireGoldPickupEvent();
+        GamePlayEventsManager.FireLevelCompletedEvent();
+        Assert.Equal(108, PlayerPrefs.GetInt(UserDataManager.KEY_TOTAL_COINS));
         Assert.Empty(Host.Errors);
     }
 
@@ -141,7 +147,7 @@ public class RunnerTests : GameTest
             .GroupBy(g => (int)(g.transform.position.x - 1000) / 100).ToDictionary(c => c.Key, c => c.Count());
         int[][] counts = Enumerable.Range(0, 5).Select(type => Enumerable.Range(30 * type, 30)
             .Select(i => coins.ContainsKey(i) ? coins[i] : 0).Distinct().OrderBy(n => n).ToArray()).ToArray();
-        Assert.Equal(new[] { new[] { 0 }, new[] { 0 }, new[] { 1 }, new[] { 1, 2 }, new[] { 1, 2, 3, 4 } }, counts);
+        Assert.Equal(new[] { new[] { 0 }, new[] { 0 }, new[] { 1 }, new[] { 1, 2, 3 }, new[] { 1, 2, 3, 4, 5 } }, counts);
     }
 
     [Fact]

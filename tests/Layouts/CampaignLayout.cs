@@ -93,8 +93,10 @@ public class CampaignLayout
         GameHost.Fill(Blood.GetComponent<BloodEffect>());
         Player.bloodEffect = Blood;
         Bullet = Prefab("Bullet", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(Bullet));
+        Bullet.tag = "Bullet";
         GameHost.Fill(Bullet.GetComponent<Bullet>());
         Player.bulletPrefab = Bullet;
+        Player.bulletSpawnPosition = Child(janosik, "BulletSpawn", 1.2f, 0.5f);
         var axe = Prefab("FlyingAxe", typeof(SpriteRenderer), typeof(FlyingAxe));
         axe.tag = "PlayerFlyingWeapon";
         GameHost.Fill(axe.GetComponent<FlyingAxe>());
