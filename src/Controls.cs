@@ -89,7 +89,10 @@ public class Controls : MonoBehaviour
 
     public void PauseButtonPressed()
     {
-        pauseController.pauseClicked();
+        if (pauseController != null)
+        {
+            pauseController.pauseClicked();
+        }
     }
     public void PauseButtonUnpressed()
     {

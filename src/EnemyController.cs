@@ -499,7 +499,7 @@ public class EnemyController : MonoBehaviour
 
     /// <summary>
     /// Called every frame while in danger, so a new delayed coroutine starts each frame; isAttack
-    /// goes true reactionDelay after the first one.
+    /// goes true reactionDelay after the first one. Leaving danger stops the pending ones.
     /// </summary>
     void setAttack(bool attack)
     {
@@ -510,6 +510,7 @@ public class EnemyController : MonoBehaviour
         }
         else
         {
+            StopCoroutine("delayForAttackCo");
             animator.SetBool("isAttack", false);
         }
     }
@@ -557,8 +558,9 @@ public class EnemyController : MonoBehaviour
         }
 
         SoundManager.getInstance().PlayRandomSound(SoundManager.getInstance().hurtSounds, 35);
-        // Set after the death animation is chosen; from here on Update and triggers ignore this
-        // soldier.
+        // Set after the death animation is chosen; from here on Update, triggers and pending attacks
+        // ignore this soldier.
+        StopCoroutine("delayForAttackCo");
         isAlive = false;
 
         // In survival mode only the root box and polygon colliders are disabled and the body keeps

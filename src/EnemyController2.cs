@@ -312,7 +312,7 @@ public class EnemyController2 : MonoBehaviour
 
     /// <summary>
     /// Repeated calls each start another delayed coroutine, so isAttack turns true reactionDelay
-    /// after the first call.
+    /// after the first call; a call without attack stops the pending ones.
     /// </summary>
     void setAttack(bool attack)
     {
@@ -323,6 +323,7 @@ public class EnemyController2 : MonoBehaviour
         }
         else
         {
+            StopCoroutine("delayForAttackCo");
             animator.SetBool("isAttack", false);
         }
     }
@@ -362,7 +363,8 @@ public class EnemyController2 : MonoBehaviour
         }
 
         SoundManager.getInstance().PlayRandomSound(SoundManager.getInstance().hurtSounds, 35);
-        // From here Update and triggers ignore this soldier.
+        // From here Update, triggers and pending attacks ignore this soldier.
+        StopCoroutine("delayForAttackCo");
         isAlive = false;
 
         // All child colliders off and physics frozen so the body stays put and cannot be hit

@@ -35,11 +35,15 @@ public class FallingGround : MonoBehaviour
     }
 
     /// <summary>
-    /// Removed on player death, so the broken piece does not stay around after the player respawns.
+    /// Removed on player death once activated, so the broken piece does not stay around after the
+    /// player respawns; untouched ground stays.
     /// </summary>
     void onPlayerKilled()
     {
-        this.DestroyTotaly();
+        if (this.activated)
+        {
+            this.DestroyTotaly();
+        }
     }
 
     private void DestroyTotaly()

@@ -54,6 +54,7 @@ public class GameDataManager : MonoBehaviour {
         if (instance && instance.GetInstanceID() != GetInstanceID())
         {
             DestroyImmediate(gameObject);
+            return;
         }
         DontDestroyOnLoad(gameObject);
     }
@@ -325,7 +326,7 @@ public class GameDataManager : MonoBehaviour {
                 });
             }
 
-            if (coinsTotalDevice > 500)
+            if (coinsTotalDevice >= 500)
             {
 #if UNITY_ANDROID
                 id = GPGSIds.achievement_500_coins_earned;
@@ -342,7 +343,7 @@ public class GameDataManager : MonoBehaviour {
                 });
             }
 
-            if (coinsTotalDevice > 1000)
+            if (coinsTotalDevice >= 1000)
             {
 #if UNITY_ANDROID
                 id = GPGSIds.achievement_1000_coins_earned;
@@ -359,7 +360,7 @@ public class GameDataManager : MonoBehaviour {
                 });
             }
 
-            if (coinsTotalDevice > 5000)
+            if (coinsTotalDevice >= 5000)
             {
 #if UNITY_ANDROID
                 id = GPGSIds.achievement_5000_coins_earned;

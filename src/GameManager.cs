@@ -32,9 +32,10 @@ public class GameManager : MonoBehaviour {
         //if GameManager is not only one
         if (instance && instance.GetInstanceID() != GetInstanceID())
         {
-            // A duplicate is destroyed, but Awake keeps running on it below; the flag test is per
-            // instance, so the duplicate's own flag is false.
+            // A duplicate is destroyed and goes no further, so it neither initializes play games
+            // nor counts a launch.
             DestroyImmediate(gameObject);
+            return;
         }
 
         if (!googlePlayInitialized)
@@ -48,8 +49,7 @@ public class GameManager : MonoBehaviour {
             // Enable debugging output (recommended)
             GooglePlayGames.PlayGamesPlatform.DebugLogEnabled = true;
 
-            // Counts app launches; it runs once per GameManager instance whose Awake gets this
-            // far.
+            // Counts app launches; it runs once, for the GameManager that stays.
             int appStartedTimes = PlayerPrefs.GetInt(UserDataManager.KEY_GAME_STARTED_COUNT); 
             appStartedTimes++;
             PlayerPrefs.SetInt(UserDataManager.KEY_GAME_STARTED_COUNT, appStartedTimes);

@@ -40,10 +40,10 @@ public class HUDFPS : MonoBehaviour {
             return;
         }
 
-        timeleft -= Time.deltaTime;
-        // Each frame adds its instantaneous rate scaled by timeScale; the average of these is
-        // shown, so a paused game (timeScale 0) reads 0 FPS.
-        accum += Time.timeScale / Time.deltaTime;
+        timeleft -= Time.unscaledDeltaTime;
+        // Each frame adds its instantaneous rate; the average of these is shown, and a paused game
+        // (timeScale 0) adds 0, so it reads 0 FPS.
+        accum += Time.deltaTime > 0 ? Time.timeScale / Time.deltaTime : 0;
         ++frames;
 
         // Interval ended - update GUI text and start new interval

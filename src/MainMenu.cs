@@ -322,7 +322,7 @@ public class MainMenu : MonoBehaviour, ISceneManager
             LeaderboardTimeSpan.AllTime,
             (data) =>
             {
-                if (data.Valid)
+                if (data.Valid && data.Scores.Length > 0)
                 {
                     // The score value is a long and is truncated to fit PlayerPrefs' int storage.
                     int global_score_distance = (int)data.Scores[0].value;
@@ -338,7 +338,7 @@ public class MainMenu : MonoBehaviour, ISceneManager
             LeaderboardTimeSpan.AllTime,
             (data) =>
             {
-                if (data.Valid)
+                if (data.Valid && data.Scores.Length > 0)
                 {
                     int global_score_SURVIVAL = (int)data.Scores[0].value;
                     PlayerPrefs.SetInt(UserDataManager.KEY_SURVIVAL_GLOBAL_BEST, global_score_SURVIVAL);

@@ -38,7 +38,7 @@ public class MovingPlatform : MonoBehaviour {
 				pointSelection = 0;
 
 				if (moveSound != null) {
-					float cameraDistance = Vector2.Distance (camera.position, transform.position);
+					float cameraDistance = Vector2.Distance (camera.position, platform.transform.position);
 					Debug.Log ("cameraDistance: " + cameraDistance);
 					if (cameraDistance < 8f) {
 						SoundManager.getInstance ().PlaySound (moveSound);

@@ -168,10 +168,8 @@ public class RunnerController : MonoBehaviour, IPlayer {
 				if (!grounded) {
 					doubleJumpReady = false;
 				}
+				// The bool stays set until the horse lands (onFallOnGround), so the animator sees it.
 				horseAnimator.SetBool ("doJump", true);
-				// The bool is set and cleared in the same frame, so the animator only sees it if a
-				// transition reads it this update.
-				horseAnimator.SetBool ("doJump", false);
 				// Only vertical velocity is replaced; horizontal motion comes from Translate, not
 				// physics.
 				GetComponent<Rigidbody2D>().velocity = new Vector2(GetComponent<Rigidbody2D>().velocity.x, JUMP_POWER);
@@ -540,6 +538,7 @@ public class RunnerController : MonoBehaviour, IPlayer {
 	}
 
 	public void onFallOnGround() {
+		horseAnimator.SetBool ("doJump", false);
 		inJumpProcess = false;
 	}
 

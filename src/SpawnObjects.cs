@@ -23,8 +23,8 @@ public class SpawnObjects : MonoBehaviour {
     {
         for (int i = 0; i < spawnCount; i++)
         {
-            // Random.rotation is a full 3D rotation, not only around Z.
-            Quaternion newRotation = (randomRotation ? Random.rotation : spawnPoint.rotation);
+            // A random rotation turns only around Z, so the sprite stays flat in the 2D scene.
+            Quaternion newRotation = (randomRotation ? Quaternion.Euler(0, 0, Random.Range(0f, 360f)) : spawnPoint.rotation);
             GameObject obj = (GameObject)Instantiate(spawnObjectPrefab, spawnPoint.position, newRotation);
 
             if (popEffect)

@@ -47,9 +47,9 @@ public class SurvivalResultController : MonoBehaviour {
         ShowOptions options = new ShowOptions();
         options.resultCallback = HandleShowResult;
 
-        survivalSceneManager.adsDebugText.text += ", R: " + Advertisement.IsReady();
+        survivalSceneManager.adsDebugText.text += ", R: " + Advertisement.IsReady("rewardedVideo");
         // If no ad is ready, the click only updates the debug text.
-        if(Advertisement.IsReady()){
+        if(Advertisement.IsReady("rewardedVideo")){
             Advertisement.Show("rewardedVideo", options);
         }
     }

@@ -218,11 +218,17 @@ public class SurvivalScene : MonoBehaviour, ISceneManager
         // The result canvas waits one second, so the death shows before it covers the scene.
         Invoke("ShowResultCanvas", 1);
 
+        // A wave still active when the player dies was not survived.
         bool authenticated = GooglePlayGames.PlayGamesPlatform.Instance.IsAuthenticated();
         if (authenticated)
         {
-            Social.ReportScore((long)this.waveNumber, "YOUR_SURVIVAL_LEADERBOARD_ID", (bool success) => {  });
+            Social.ReportScore((long)(waveActive ? this.waveNumber - 1 : this.waveNumber), "YOUR_SURVIVAL_LEADERBOARD_ID", (bool success) => {  });
         }
+
+        // Waves stop with the player; no more enemies spawn behind the result canvas.
+        waveActive = false;
+        CancelInvoke("SpawnEnemy");
+        CancelInvoke("StartNextWave");
     }
 
     private void ShowResultCanvas()

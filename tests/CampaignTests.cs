@@ -118,6 +118,7 @@ public class CampaignTests : GameTest
         GameObject door = Put("Door", 30, typeof(Door));
         GameObject chest = Put("Chest", 40, typeof(Animator), typeof(Chest));
         foreach (GameObject loot in new[] { vase, door, chest }) Spawner(loot, level.Coin);
+        chest.GetComponent<SpawnObjects>().randomRotation = true;
         GameHost.Fill(vase.GetComponent<Vase>());
         GameHost.Fill(door.GetComponent<Door>());
         GameHost.Fill(chest.GetComponent<Chest>());
@@ -130,6 +131,7 @@ public class CampaignTests : GameTest
         // The vase breaks at once, the door drops loot on each of its three hits and once more as
         // it breaks, the chest opens on its second hit and drops loot from the third.
         Assert.Equal(1 + 4 + 1, Count("Coin(Clone)"));
+        Assert.All(Host.SceneObjects.Where(g => g.name == "Coin(Clone)"), c => Assert.True(c.transform.rotation.x == 0 && c.transform.rotation.y == 0));
         Assert.Contains("doOpen", chest.GetComponent<Animator>().Triggers);
         Assert.Contains("vaseDestroyedSound", Sounds());
         Assert.Contains("woodenObjectDestroyedSound", Sounds());

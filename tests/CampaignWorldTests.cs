@@ -56,6 +56,17 @@ public class CampaignWorldTests : GameTest
         GameHost.Fill(villager.GetComponent<Villager>());
         Host.Run(1.1f);
         Assert.Equal(1, Count("Moneybag(Clone)"));
+
+        EnemyController guard = level.Soldier(-1, false);
+        Host.Run(0.3f);
+        level.Player.transform.position = new Vector3(30, level.Player.transform.position.y);
+        bool attacked = false;
+        for (int frame = 0; frame < 90; frame++)
+        {
+            Host.Step();
+            attacked |= guard.animator.GetBool("isAttack");
+        }
+        Assert.False(attacked);
         Assert.Contains("start", villager.GetComponent<Animator>().Triggers);
         Assert.Empty(Host.Errors);
     }
@@ -74,6 +85,7 @@ public class CampaignWorldTests : GameTest
         spikes.ejectSound = new AudioClip { name = "spikesSound" };
         var bomb = new GameObject("Bomb").AddComponent<Bomb>();
         var ground = new GameObject("FallingGround").AddComponent<FallingGround>();
+        var untouchedGround = new GameObject("UntouchedGround").AddComponent<FallingGround>();
         ground.gameObject.AddComponent<BoxCollider2D>();
         ground.parts = new GameObject("Parts");
         ground.parts.SetActive(false);
@@ -124,6 +136,7 @@ public class CampaignWorldTests : GameTest
         Assert.Contains("doDeadSpikes1", level.Player.animator.Triggers);
         Assert.Contains("stoneHitSound", Sounds());
         Assert.False(ground);
+        Assert.True(untouchedGround);
         Assert.Empty(Host.Errors);
     }
 

@@ -38,7 +38,7 @@ namespace UnityEngine.Advertisements
             Debug.Log("Unity Ads: initialized with game id " + gameId);
         }
 
-        public static bool IsReady()
+        public static bool IsReady(string placementId)
         {
             return false;
         }
