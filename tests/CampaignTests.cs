@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static CampaignLayout;
 
-/// <summary>Campaign level start, player controls, pickups, magic power and lives (jobs 12-15, 18).</summary>
+/// <summary>Campaign level start, player controls, pickups, magic power and lives.</summary>
 public class CampaignTests : GameTest
 {
     [Fact]

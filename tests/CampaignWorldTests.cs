@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static CampaignLayout;
 
-/// <summary>What the campaign level holds around the player: enemies, hazards and level scripts (jobs 16, 17, 22).</summary>
+/// <summary>What the campaign level holds around the player: enemies, hazards and level scripts.</summary>
 public class CampaignWorldTests : GameTest
 {
     [Fact]

@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1-7, 26 and 27: the start, the main menu and what hangs off it, sound and analytics.</summary>
+/// <summary>The start, the main menu and what hangs off it, sound and analytics.</summary>
 public class MenuTests : GameTest
 {
     /// <summary>Loads the main menu and runs the frame of its Starts.</summary>
