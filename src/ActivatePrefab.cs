@@ -42,7 +42,7 @@ public class ActivatePrefab : MonoBehaviour {
 		// Spawns once when the camera comes within activationDistance; without reActivateOnRespawn
 		// this spawner destroys itself afterwards.
 		if (dist < activationDistance) {
-			createdObject = Instantiate(prefab, transform.position, transform.rotation) as GameObject;
+			createdObject = Instantiate(prefab, transform.position, transform.rotation);
 			objectCreated = true;
 			if (!reActivateOnRespawn) {
 				Destroy(gameObject);

@@ -43,8 +43,7 @@ public class BendBush : MonoBehaviour
     void Update()
     {
         // if enemy is moving next to bushes, we want this to move all the time
-        bool animating = true;
-        this.animator.SetBool("animating", animating);
+        this.animator.SetBool("animating", true);
     }
 
     void OnTriggerEnter2D(Collider2D other)

@@ -35,7 +35,7 @@ public class CutsceneSceneManager  : MonoBehaviour {
     {
         // English is the fallback for any language without a case. The ENG, SK and PL arrays are
         // all indexed with the same actualTextIndex, so they need the same number of entries.
-        string[] texts = texts = actualCutsceneData.texts;
+        string[] texts = actualCutsceneData.texts;
 
         switch (language)
         {

@@ -156,7 +156,6 @@ public class EnemyController : MonoBehaviour
     {
         // mapping reaction delay, 1.0f at skill 1 down to almost 0 at skill 10
         reactionDelay = (-0.111f * skillLevel) + 1.111f;
-        float minMaxDiff = (0.0555f * skillLevel) + 0.4445f; // between 1.0 and 0.5
     }
 
     void Update()
@@ -663,8 +662,7 @@ public class EnemyController : MonoBehaviour
                 // The stored count plus this kill; achievements unlock only when it hits exactly
                 // 1, 10, 25, 50 or 100.
                 int newVal = 1 + PlayerPrefs.GetInt(UserDataManager.ENEMIES_KILLED_NORMAL);
-                bool isLoggedIn = false;
-                isLoggedIn = PlayGamesPlatform.Instance.IsAuthenticated();
+                bool isLoggedIn = PlayGamesPlatform.Instance.IsAuthenticated();
 
                 if (isLoggedIn)
                 {

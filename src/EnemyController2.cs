@@ -84,7 +84,6 @@ public class EnemyController2 : MonoBehaviour
     {
         // mapping reaction delay, 1.0f at skill 1 down to almost 0 at skill 10
         reactionDelay = (-0.111f * skillLevel) + 1.111f;
-        float minMaxDiff = (0.0555f * skillLevel) + 0.4445f; // between 1.0 and 0.5
     }
 
     void Update()

@@ -234,7 +234,7 @@ public class InfiniteRunnerScene : MonoBehaviour, ISceneManager
         {
             Enums.RunnerObstacleDifficulty nextObstacleDificulty = getNextObstacleDifficulty(getActualDifficulty());
             GameObject obstacle = getRandomObstacle(nextObstacleDificulty);
-            GameObject nextObstacleGO = (GameObject)Instantiate(obstacle, obstacleCreationPoint.position, obstacleCreationPoint.rotation);
+            GameObject nextObstacleGO = Instantiate(obstacle, obstacleCreationPoint.position, obstacleCreationPoint.rotation);
 
             IRunnerObstacle nextObstacle = (IRunnerObstacle)nextObstacleGO.GetComponent(typeof(IRunnerObstacle));
 
@@ -352,7 +352,6 @@ public class InfiniteRunnerScene : MonoBehaviour, ISceneManager
     private int getProbabilityByType(Enums.RunnerObstacleDifficulty type, int difficulty)
     {
         int probability = 0;
-        float diff = 0;
 
         switch (type)
         {
@@ -363,16 +362,13 @@ public class InfiniteRunnerScene : MonoBehaviour, ISceneManager
                 probability = 50;
                 break;
             case Enums.RunnerObstacleDifficulty.Easy:
-                diff = 3 * difficulty + 50;
-                probability = (int)diff;
+                probability = 3 * difficulty + 50;
                 break;
             case Enums.RunnerObstacleDifficulty.Meduim:
-                diff = (difficulty);
-                probability = (int)diff;
+                probability = difficulty;
                 break;
             case Enums.RunnerObstacleDifficulty.Hard:
-                diff = (difficulty - 26);
-                probability = (int)diff;
+                probability = difficulty - 26;
                 break;
         }
 

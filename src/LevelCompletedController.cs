@@ -314,9 +314,6 @@ public class LevelCompletedController : MonoBehaviour {
 	/// </summary>
 	void ShowResultStars () {
 
-		float animTime = starDuration;
-
-
 		if (starsCount > 0) {
 			Invoke ("ShowCoinStar1", starDuration);
 		}

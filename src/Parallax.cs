@@ -72,7 +72,6 @@ public class Parallax : MonoBehaviour {
 
 	private void ScrollLeft() {
 
-		int lastRight = rightIndex;
 		// Left tile at x = 0 with backgroundSize 20 puts the old right tile at x = -20.
 		layers[rightIndex].position = new Vector2 (layers[leftIndex].position.x - backgroundSize, layers[rightIndex].position.y);
 
@@ -84,7 +83,6 @@ public class Parallax : MonoBehaviour {
 	}
 
 	private void ScrollRight() {
-		int lastLeft = leftIndex;
 		layers[leftIndex].position = new Vector2 (layers[rightIndex].position.x + backgroundSize, layers[leftIndex].position.y);
 
 		rightIndex = leftIndex;

@@ -1137,7 +1137,7 @@ public class PlayerMovement : MonoBehaviour, IPlayer
 
 	public void playBloodParticles()
 	{
-		ParticleSystem particle = Instantiate(bloodParticles, bloodParticlesPositionTorso.position, bloodParticlesPositionTorso.rotation) as ParticleSystem;
+		ParticleSystem particle = Instantiate(bloodParticles, bloodParticlesPositionTorso.position, bloodParticlesPositionTorso.rotation);
 
 		if (particle != null)
 		{
@@ -1156,7 +1156,7 @@ public class PlayerMovement : MonoBehaviour, IPlayer
 			// Otherwise the melee collider is turned on for the swing.
 			if (!this.isAxeInAir)
 			{
-				flyingAxe = Instantiate(axeGlowPrefab, transform.position, transform.rotation) as GameObject;
+				flyingAxe = Instantiate(axeGlowPrefab, transform.position, transform.rotation);
 				flyingAxe.GetComponent<FlyingAxe>().setDirection(isLookingRight);
 				setAxeInAir(true);
 			}
@@ -1228,7 +1228,7 @@ public class PlayerMovement : MonoBehaviour, IPlayer
 
 	public void SpawnBullet()
 	{
-		GameObject bullet = Instantiate(bulletPrefab, bulletSpawnPosition.position, bulletSpawnPosition.rotation) as GameObject;
+		GameObject bullet = Instantiate(bulletPrefab, bulletSpawnPosition.position, bulletSpawnPosition.rotation);
 		bullet.GetComponent<Bullet>().setHeading(this.isLookingRight);
 		// One shot empties the pistol. The next shot needs a reload even if bullets remain.
 		bulletsCount --;

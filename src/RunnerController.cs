@@ -144,9 +144,7 @@ public class RunnerController : MonoBehaviour, IPlayer {
 		if (matrixActivated) {
 			if (matrixTimeLeft > 0) {
 				matrixTimeLeft -= Time.deltaTime;
-				var controlsMatrixProgress = CONTROLS_MATRIX_progress.GetComponent<Image> ();
-				var fillAmount = matrixTimeLeft / matrixTimeTotal;
-				controlsMatrixProgress.fillAmount = fillAmount;
+				CONTROLS_MATRIX_progress.fillAmount = matrixTimeLeft / matrixTimeTotal;
 
 				// The deactivation sound starts half a second before the magic ends and is played
 				// once per activation.
@@ -531,7 +529,7 @@ public class RunnerController : MonoBehaviour, IPlayer {
 	public void onAxeThrowen() {
 		janosikAnimator.SetBool("doThrowAxe", false);
 		//spawn object
-		flyingAxe = Instantiate(axeGlowPrefab, axeSpawnPoint.position, axeSpawnPoint.rotation) as GameObject;
+		flyingAxe = Instantiate(axeGlowPrefab, axeSpawnPoint.position, axeSpawnPoint.rotation);
 		//set direction
 		flyingAxe.GetComponent<FlyingAxe>().setDirection(true);
 		setAxeInAir(true);
@@ -621,8 +619,7 @@ public class RunnerController : MonoBehaviour, IPlayer {
 
 	private void showHelpBox(GameObject dialogPrefab) {
 		var offsetPosition = new Vector3 (this.transform.position.x + 7, this.transform.position.y + 2, this.transform.position.z);
-		var spawnPosition = offsetPosition;
-		createdHelpBox = Instantiate(dialogPrefab, spawnPosition, transform.rotation) as GameObject;
+		createdHelpBox = Instantiate(dialogPrefab, offsetPosition, transform.rotation);
 		createdHelpBox.GetComponent<RunnerHelp>().background.SetActive(true);
 		createdHelpBox.GetComponent<RunnerHelp>().textObject.SetActive(true);
 

@@ -54,7 +54,7 @@ public class ShowPopUpAction : MonoBehaviour {
                         player.ResetControls();
                     }
                 
-                    popupGameObject=(GameObject) Instantiate(popUpPrefab, position.position, position.rotation);
+                    popupGameObject=Instantiate(popUpPrefab, position.position, position.rotation);
                     popup = popupGameObject.GetComponent<Popup>();
                     popup.background.rectTransform.sizeDelta = new Vector2(sizeX, sizeY);
                     // A language other than ENG, SK or PL leaves the prefab's text unchanged.

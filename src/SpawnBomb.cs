@@ -15,13 +15,13 @@ public class SpawnBomb : MonoBehaviour {
 
     void doSpawn() {
         for (int i = 0; i < spawnCount; i++) {
-			GameObject bomb = (GameObject)Instantiate (spawnObjectPrefab, spawnPoint.position, spawnPoint.rotation);
+			GameObject bomb = Instantiate (spawnObjectPrefab, spawnPoint.position, spawnPoint.rotation);
             // Each bomb has a 50% chance of ammo at the same point. Only the bomb gets the pop
             // velocity.
             int randomNumber = Random.Range(0, 2);
             if (randomNumber > 0)
             {
-                GameObject ammo = (GameObject)Instantiate(ammoPrefab, spawnPoint.position, spawnPoint.rotation);
+                Instantiate(ammoPrefab, spawnPoint.position, spawnPoint.rotation);
             }
 
             if (popEffect)

@@ -25,7 +25,7 @@ public class SpawnObjects : MonoBehaviour {
         {
             // A random rotation turns only around Z, so the sprite stays flat in the 2D scene.
             Quaternion newRotation = (randomRotation ? Quaternion.Euler(0, 0, Random.Range(0f, 360f)) : spawnPoint.rotation);
-            GameObject obj = (GameObject)Instantiate(spawnObjectPrefab, spawnPoint.position, newRotation);
+            GameObject obj = Instantiate(spawnObjectPrefab, spawnPoint.position, newRotation);
 
             if (popEffect)
             {

@@ -326,7 +326,6 @@ public class UserDataManager : MonoBehaviour
     /// </summary>
     private string getSkillKeyByType(Enums.Skill type)
     {
-        string key = type.ToString() + "_points";
-        return key;
+        return type.ToString() + "_points";
     }
 }
