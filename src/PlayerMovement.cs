@@ -1203,8 +1203,8 @@ public class PlayerMovement : MonoBehaviour, IPlayer
 			flyingAxe.GetComponent<FlyingAxe>().onPlayerDead();
 		}
 
-		// Above walking speed (2) the running death animation replaces the requested one.
-		if (actualSpeed > 2f)
+		// Above walking speed the running death animation replaces the requested one.
+		if (actualSpeed > WALKING_SPEED)
 		{
 			animator.SetTrigger(anim_doDeadRun);
 		}
