@@ -397,20 +397,20 @@ public class EnemyController : MonoBehaviour
 
         isAwareOfPlayer = false;
 
-        bool isMovingToPlayer = false;
+        bool isPlayerBehind = false;
 
         if (this.transform.position.x > playerMovement.getTransform().position.x && isLookingRight)
         {
-            isMovingToPlayer = true;
+            isPlayerBehind = true;
         }
         if (this.transform.position.x < playerMovement.getTransform().position.x && !isLookingRight)
         {
-            isMovingToPlayer = true;
+            isPlayerBehind = true;
         }
 
         // When the player is behind the soldier, range shrinks to 30%: with awareRangeX 10, a
         // player behind is noticed within 3 units, in front within 10.
-        float awareZoneFix = isMovingToPlayer ? 0.3f : 1.0f;
+        float awareZoneFix = isPlayerBehind ? 0.3f : 1.0f;
 
 
         if (Mathf.Abs(playerMovement.getTransform().position.y - this.transform.position.y) < awareRangeY)

@@ -216,20 +216,20 @@ public class EnemyController2 : MonoBehaviour
 
         isAwareOfPlayer = false;
 
-        bool isMovingToPlayer = false;
+        bool isPlayerBehind = false;
 
         if (this.transform.position.x > playerMovement.getTransform().position.x && isLookingRight)
         {
-            isMovingToPlayer = true;
+            isPlayerBehind = true;
         }
         if (this.transform.position.x < playerMovement.getTransform().position.x && !isLookingRight)
         {
-            isMovingToPlayer = true;
+            isPlayerBehind = true;
         }
 
         // A player behind the soldier is noticed only within 30% of awareRangeX; awareRangeX 10
         // gives 3 units.
-        float awareZoneFix = isMovingToPlayer ? 0.3f : 1.0f;
+        float awareZoneFix = isPlayerBehind ? 0.3f : 1.0f;
 
 
         if (Mathf.Abs(playerMovement.getTransform().position.y - this.transform.position.y) < awareRangeY)

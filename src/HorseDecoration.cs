@@ -8,8 +8,8 @@ public class HorseDecoration : MonoBehaviour {
 
 	Animator animator;
 
-	int MAX_IDLE_WAIT = 10;
-	int MIN_IDLE_WAIT = 50;
+	int MIN_IDLE_WAIT = 10;
+	int MAX_IDLE_WAIT = 50;
 
 	float actualRandomIdleTimeToReach;
 	int idleCounter;
@@ -30,9 +30,9 @@ public class HorseDecoration : MonoBehaviour {
 	}
 
 	void updateRandomTimeForIdleFunAnim(){
-		// Min and max are swapped, but Random.Range(int, int) still returns a value from 11 to 50
-		// frames.
-		actualRandomIdleTimeToReach = Random.Range (MIN_IDLE_WAIT, MAX_IDLE_WAIT);
+		// The bounds go in reverse order, and Random.Range(int, int) still returns a value from 11 to
+		// 50 frames.
+		actualRandomIdleTimeToReach = Random.Range (MAX_IDLE_WAIT, MIN_IDLE_WAIT);
 	}
 
 	void playRandomIdleFunAnimation(){

@@ -354,18 +354,18 @@ public class MainMenu : MonoBehaviour, ISceneManager
     {
         if (result)
         {
-            int bestTime = 0;
+            int bestDistance = 0;
             foreach (var score in m_Leaderboard.scores)
             {
-                if (score.value >= bestTime)
+                if (score.value >= bestDistance)
                 {
-                    bestTime = (int)score.value;
+                    bestDistance = (int)score.value;
                 }
             }
 
-            if (bestTime > 0)
+            if (bestDistance > 0)
             {
-                PlayerPrefs.SetInt("worldBestDistance", bestTime);
+                PlayerPrefs.SetInt("worldBestDistance", bestDistance);
             }
 
 
@@ -390,10 +390,10 @@ public class MainMenu : MonoBehaviour, ISceneManager
         {
             farTreeBackground.GetComponent<SpriteRenderer>().sprite = getTreesFarBackgroundSprite(selectedBackgroundTheme);
         }
-        List<GameObject> veryFarTreeKeys = new List<GameObject>(GameObject.FindGameObjectsWithTag("VeryFarTreesBackground"));
-        foreach (GameObject veryFarTree in veryFarTreeKeys)
+        List<GameObject> veryFarTreeBackgroundsList = new List<GameObject>(GameObject.FindGameObjectsWithTag("VeryFarTreesBackground"));
+        foreach (GameObject veryFarTree in veryFarTreeBackgroundsList)
         {
-            veryFarTree.GetComponent<SpriteRenderer>().sprite = getVeryTreesFarBackgroundSprite(selectedBackgroundTheme);
+            veryFarTree.GetComponent<SpriteRenderer>().sprite = getTreesVeryFarBackgroundSprite(selectedBackgroundTheme);
         }
     }
 
@@ -453,7 +453,7 @@ public class MainMenu : MonoBehaviour, ISceneManager
         }
     }
 
-    private Sprite getVeryTreesFarBackgroundSprite(Enums.BackgroundTheme theme)
+    private Sprite getTreesVeryFarBackgroundSprite(Enums.BackgroundTheme theme)
     {
         switch (theme)
         {

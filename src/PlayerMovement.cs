@@ -711,8 +711,8 @@ public class PlayerMovement : MonoBehaviour, IPlayer
 				animator.SetBool (anim, true);
 			}
 
-			float gravityCoef = isMatrixActivated () ? .5f : 1f;
-			thisMoveSpeed *= gravityCoef;
+			float matrixSpeedCoef = isMatrixActivated () ? .5f : 1f;
+			thisMoveSpeed *= matrixSpeedCoef;
 
 			// Mid air
 			if (!grounded && jumpPressedAndNotGroundedYet) {
@@ -743,7 +743,7 @@ public class PlayerMovement : MonoBehaviour, IPlayer
 
 				float direction = isLookingRight ? 1 : -1;
 				// Dividing by matrixTimeSpeed (0.5 while the power is on) cancels the halved time
-				// scale. Together with the 0.5 gravityCoef above, the walk stays at its normal
+				// scale. Together with the 0.5 matrixSpeedCoef above, the walk stays at its normal
 				// speed on screen: 2 * 0.5 / 0.5 = 2.
 				transform.Translate(Vector3.right * Time.deltaTime * thisMoveSpeed / matrixTimeSpeed * direction);
 			}
@@ -1328,16 +1328,16 @@ public class PlayerMovement : MonoBehaviour, IPlayer
 			return false;
 		}
 
-		Transform left = points[0];
-		Transform right = points[1];
+		Transform startPoint = points[0];
+		Transform endPoint = points[1];
 
-		if (left != null && right != null)
+		if (startPoint != null && endPoint != null)
 		{
-			// The climb jump applies only when the player faces from pos1 toward pos2.
-			if ((left.position.x < right.position.x && isLookingRight) 
-				|| (left.position.x > right.position.x && !isLookingRight))
+			// The climb jump applies only when the player faces from startPoint toward endPoint.
+			if ((startPoint.position.x < endPoint.position.x && isLookingRight) 
+				|| (startPoint.position.x > endPoint.position.x && !isLookingRight))
 			{
-				currentPoint = left;
+				currentPoint = startPoint;
 				pointSelection = 0;
 
 				return true;

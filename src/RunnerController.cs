@@ -264,10 +264,10 @@ public class RunnerController : MonoBehaviour, IPlayer {
 			// milestone is reported at most once per run and never when the stored best distance
 			// is already past it.
 			if (beforeDistanceTraveled < 50 && distanceTraveled >= 50) {
-				var releaseId = "YOUR_ACHIEVEMENT_ID_RUNNER_50";
+				var achievementId = "YOUR_ACHIEVEMENT_ID_RUNNER_50";
 				beforeDistanceTraveled = distanceTraveled;
 				
-				Social.ReportProgress (releaseId, 100.0f, (bool success) => {
+				Social.ReportProgress (achievementId, 100.0f, (bool success) => {
 					// handle success or failure
 					if (success) {
 						SoundManager.getInstance ().PlayAchievementSound ();
@@ -276,10 +276,10 @@ public class RunnerController : MonoBehaviour, IPlayer {
 			}
 
 			if (beforeDistanceTraveled < 100 && distanceTraveled >= 100) {
-				var releaseId = "YOUR_ACHIEVEMENT_ID_RUNNER_100";
+				var achievementId = "YOUR_ACHIEVEMENT_ID_RUNNER_100";
 				beforeDistanceTraveled = distanceTraveled;
 				
-				Social.ReportProgress (releaseId, 100.0f, (bool success) => {
+				Social.ReportProgress (achievementId, 100.0f, (bool success) => {
 					// handle success or failure
 					if (success) {
 						SoundManager.getInstance ().PlayAchievementSound ();
@@ -288,10 +288,10 @@ public class RunnerController : MonoBehaviour, IPlayer {
 			}
 
 			if (beforeDistanceTraveled < 250 && distanceTraveled >= 250) {
-				var releaseId = "YOUR_ACHIEVEMENT_ID_RUNNER_250";
+				var achievementId = "YOUR_ACHIEVEMENT_ID_RUNNER_250";
 				beforeDistanceTraveled = distanceTraveled;
 				
-				Social.ReportProgress (releaseId, 100.0f, (bool success) => {
+				Social.ReportProgress (achievementId, 100.0f, (bool success) => {
 					// handle success or failure
 					if (success) {
 						SoundManager.getInstance ().PlayAchievementSound ();
@@ -300,10 +300,10 @@ public class RunnerController : MonoBehaviour, IPlayer {
 			}
 
 			if (beforeDistanceTraveled < 500 && distanceTraveled >= 500) {
-				var releaseId = "YOUR_ACHIEVEMENT_ID_RUNNER_500";
+				var achievementId = "YOUR_ACHIEVEMENT_ID_RUNNER_500";
 				beforeDistanceTraveled = distanceTraveled;
 				
-				Social.ReportProgress (releaseId, 100.0f, (bool success) => {
+				Social.ReportProgress (achievementId, 100.0f, (bool success) => {
 					// handle success or failure
 					if (success) {
 						SoundManager.getInstance ().PlayAchievementSound ();
@@ -312,10 +312,10 @@ public class RunnerController : MonoBehaviour, IPlayer {
 			}
 
 			if (beforeDistanceTraveled < 750 && distanceTraveled >= 750) {
-				var releaseId = "YOUR_ACHIEVEMENT_ID_RUNNER_750";
+				var achievementId = "YOUR_ACHIEVEMENT_ID_RUNNER_750";
 				beforeDistanceTraveled = distanceTraveled;
 				
-				Social.ReportProgress (releaseId, 100.0f, (bool success) => {
+				Social.ReportProgress (achievementId, 100.0f, (bool success) => {
 					// handle success or failure
 					if (success) {
 						SoundManager.getInstance ().PlayAchievementSound ();
@@ -324,10 +324,10 @@ public class RunnerController : MonoBehaviour, IPlayer {
 			}
 
 			if (beforeDistanceTraveled < 1000 && distanceTraveled >= 1000) {
-				var releaseId = "YOUR_ACHIEVEMENT_ID_RUNNER_1000";
+				var achievementId = "YOUR_ACHIEVEMENT_ID_RUNNER_1000";
 				beforeDistanceTraveled = distanceTraveled;
 				
-				Social.ReportProgress (releaseId, 100.0f, (bool success) => {
+				Social.ReportProgress (achievementId, 100.0f, (bool success) => {
 					// handle success or failure
 					if (success) {
 						SoundManager.getInstance ().PlayAchievementSound ();
@@ -336,10 +336,10 @@ public class RunnerController : MonoBehaviour, IPlayer {
 			}
 
 			if (beforeDistanceTraveled < 1250 && distanceTraveled >= 1250) {
-				var releaseId = "YOUR_ACHIEVEMENT_ID_RUNNER_1250";
+				var achievementId = "YOUR_ACHIEVEMENT_ID_RUNNER_1250";
 				beforeDistanceTraveled = distanceTraveled;
 				
-				Social.ReportProgress (releaseId, 100.0f, (bool success) => {
+				Social.ReportProgress (achievementId, 100.0f, (bool success) => {
 					// handle success or failure
 					if (success) {
 						SoundManager.getInstance ().PlayAchievementSound ();
@@ -348,10 +348,10 @@ public class RunnerController : MonoBehaviour, IPlayer {
 			}
 
 			if (beforeDistanceTraveled < 1500 && distanceTraveled >= 1500) {
-				var releaseId = "YOUR_ACHIEVEMENT_ID_RUNNER_1500";
+				var achievementId = "YOUR_ACHIEVEMENT_ID_RUNNER_1500";
 				beforeDistanceTraveled = distanceTraveled;
 				
-				Social.ReportProgress (releaseId, 100.0f, (bool success) => {
+				Social.ReportProgress (achievementId, 100.0f, (bool success) => {
 					// handle success or failure
 					if (success) {
 						SoundManager.getInstance ().PlayAchievementSound ();
@@ -360,10 +360,10 @@ public class RunnerController : MonoBehaviour, IPlayer {
 			}
 
 			if (beforeDistanceTraveled < 2000 && distanceTraveled >= 2000) {
-				var releaseId = "YOUR_ACHIEVEMENT_ID_RUNNER_2000";
+				var achievementId = "YOUR_ACHIEVEMENT_ID_RUNNER_2000";
 				beforeDistanceTraveled = distanceTraveled;
 				
-				Social.ReportProgress (releaseId, 100.0f, (bool success) => {
+				Social.ReportProgress (achievementId, 100.0f, (bool success) => {
 					// handle success or failure
 					if (success) {
 						SoundManager.getInstance ().PlayAchievementSound ();
@@ -372,10 +372,10 @@ public class RunnerController : MonoBehaviour, IPlayer {
 			}
 
 			if (beforeDistanceTraveled < 5000 && distanceTraveled >= 5000) {
-				var releaseId = "YOUR_ACHIEVEMENT_ID_RUNNER_5000";
+				var achievementId = "YOUR_ACHIEVEMENT_ID_RUNNER_5000";
 				beforeDistanceTraveled = distanceTraveled;
 				
-				Social.ReportProgress (releaseId, 100.0f, (bool success) => {
+				Social.ReportProgress (achievementId, 100.0f, (bool success) => {
 					// handle success or failure
 					if (success) {
 						SoundManager.getInstance ().PlayAchievementSound ();
@@ -392,17 +392,17 @@ public class RunnerController : MonoBehaviour, IPlayer {
 	private void handlePlayerState() {
 		// Both ground probes must touch ground to count as grounded, so standing on an edge with
 		// one foot over is airborne.
-		bool wasGrounded = (bool)Physics2D.OverlapCircle (new Vector2 (groundCheck.position.x, groundCheck.position.y),
+		bool groundCheckHit = (bool)Physics2D.OverlapCircle (new Vector2 (groundCheck.position.x, groundCheck.position.y),
 						groundCheckRadius, whatIsGround);
-		bool isGrounded = (bool)Physics2D.OverlapCircle (new Vector2 (groundCheck2.position.x, groundCheck2.position.y),
+		bool groundCheck2Hit = (bool)Physics2D.OverlapCircle (new Vector2 (groundCheck2.position.x, groundCheck2.position.y),
 			groundCheckRadius, whatIsGround);
 
 		// The landing footstep plays only on the frame grounded changes from false to true.
-		if (!grounded && wasGrounded && isGrounded) {
+		if (!grounded && groundCheckHit && groundCheck2Hit) {
 			SoundManager.getInstance ().PlayRandomSound (horseFootstepSounds);
 		}
 
-		grounded = wasGrounded && isGrounded;
+		grounded = groundCheckHit && groundCheck2Hit;
 		if (grounded) {
 			doubleJumpReady = true;
 		}

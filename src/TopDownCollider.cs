@@ -22,9 +22,9 @@ public class TopDownCollider : MonoBehaviour {
 
     void Update() {
         // Only strictly upward motion passes through. At y velocity 0 the platform is solid.
-        bool platformObstacleCondition = playerRigidBody.velocity.y > 0 ? true : false;
+        bool playerMovingUp = playerRigidBody.velocity.y > 0;
        
-        if (platformObstacleCondition) {
+        if (playerMovingUp) {
             // collisionEnabled ensures IgnoreCollision runs only on state changes, not every
             // frame.
             if (collisionEnabled) {

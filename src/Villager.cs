@@ -7,7 +7,7 @@ public class Villager : MonoBehaviour
 {
     public Sprite[] tools;
     public SpriteRenderer tool;
-    bool getCoins;
+    bool coinsGiven;
     Animator animator;
     readonly static int anim_start = Animator.StringToHash("start");
     SpawnObjects playerMoneybagSpawn;
@@ -31,7 +31,7 @@ public class Villager : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if (getCoins)
+        if (coinsGiven)
         {
             return;
         }
@@ -39,7 +39,7 @@ public class Villager : MonoBehaviour
         // Player object.
         if(other.transform.tag == "Player" || other.transform.tag == "HorsePlayer")
         {
-            getCoins = true;
+            coinsGiven = true;
             playerMovement.ResetControls();
             playerMoneybagSpawn.spawnObjects();
             // The happy animation starts a second after the reward.
