@@ -25,7 +25,7 @@ public class Bullet : MonoBehaviour
         }
 
         float direction = this.moveRight ? 1 : -1;
-        // Moves 15 units per second along the world x axis, with the sign given by direction.
+        // Moves 15 units per second along its own x axis, with the sign given by direction.
         this.transform.Translate(Vector3.right * Time.deltaTime * this.bulletSpeed * direction);
     }
 

@@ -14,7 +14,6 @@ public class CampaignLevelData : MonoBehaviour, ISceneManager {
         // This resets the time scale in case the previous scene left the game paused or slowed.
         Time.timeScale = 1;
 
-        // The state must be CAMPAIGN before analytics record the level start.
         GameManager.getInstance().setGameState(Enums.GameState.CAMPAIGN);
         GameDataManager.getInstance().setActualColor(levelColor);
 

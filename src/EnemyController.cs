@@ -221,8 +221,7 @@ public class EnemyController : MonoBehaviour
             }
         }
 
-        // For pistol soldiers idleCounter is only reset by attacks, so idle animations can still
-        // fire.
+        // Pistol soldiers never count idleCounter up, so only the others play idle animations.
         if (idleCounter > actualRandomIdleTimeToReach)
         {
             playRandomIdleFunAnimation();

@@ -148,7 +148,7 @@ public class LevelCompletedController : MonoBehaviour {
 			break;
 		}					
 
-		// The word appears 1.25 s after the scheduling call. With 3 stars: 1.25 + 0.5 * 3 = 2.75
+		// The word appears 1.25 s after the last star starts. With 3 stars: 1.25 + 0.5 * 3 = 2.75
 		// s, while the last star starts at 1.5 s.
 		float inThisTime = 1.25f + starDuration * starsCount;
 

@@ -744,7 +744,7 @@ public class PlayerMovement : MonoBehaviour, IPlayer
 				float direction = isLookingRight ? 1 : -1;
 				// Dividing by matrixTimeSpeed (0.5 while the power is on) cancels the halved time
 				// scale. Together with the 0.5 matrixSpeedCoef above, the walk stays at its normal
-				// speed on screen: 2 * 0.5 / 0.5 = 2.
+				// speed in game time: 2 * 0.5 / 0.5 = 2.
 				transform.Translate(Vector3.right * Time.deltaTime * thisMoveSpeed / matrixTimeSpeed * direction);
 			}
 
@@ -1322,7 +1322,7 @@ public class PlayerMovement : MonoBehaviour, IPlayer
 	bool isClimbJump()
 	{
 		// Returns false without a path. points stays null until the first ClimbJump trigger is
-		// entered.
+		// entered, and the caller asks only once clibmJump is set.
 		if (points.Length < 2)
 		{
 			return false;
@@ -1602,7 +1602,7 @@ public class PlayerMovement : MonoBehaviour, IPlayer
 	IEnumerator matrixActivation()
 	{
 		// The power starts with a near-freeze: timeScale 0.002 for 0.00175 scaled seconds, which
-		// is about 0.875 real seconds. After that the scale drops to matrixTimeSpeed (0.5) and the
+		// is about 0.875 real seconds. After that the scale rises to matrixTimeSpeed (0.5) and the
 		// glow appears.
 		Time.timeScale = 200f / 100000f;
 		yield return new WaitForSeconds(175f / 100000f);

@@ -66,8 +66,8 @@ public class ShowPopUpAction : MonoBehaviour {
                     popup.text.font = font;
                     popup.setShowPopupScript(this);
 
-                    // With duration 0 nothing here hides the popup, and popUpVisible stays true,
-                    // so later entries are ignored.
+                    // With duration 0 nothing here hides the popup, and popUpVisible stays true
+                    // until the popup is clicked, so entries until then are ignored.
                     if (duration != 0)
                     {
                         StartCoroutine("hideDelay");

@@ -251,7 +251,7 @@ public class SurvivalScene : MonoBehaviour, ISceneManager
 
     /// <summary>
     /// The delay grows with the number already scheduled, so enemies arrive spread out: the third
-    /// one scheduled waits 3 to 5 seconds plus 4, that is 7 to 9 seconds.
+    /// one scheduled waits 1 to 3 seconds plus 6, that is 7 to 9 seconds.
     /// </summary>
     float GetSpawnDelay()
     {

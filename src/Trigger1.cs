@@ -3,7 +3,7 @@ using EZ.UI.Dialogs;
 using UnityEngine.UI;
 
 /// <summary>
-/// Locks the player in place and leaves only attack enabled, so the vase must be hit.
+/// Locks the player in place with attack enabled, so the vase must be hit.
 /// </summary>
 public class Trigger1 : MonoBehaviour
 {

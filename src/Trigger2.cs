@@ -3,7 +3,7 @@ using EZ.UI.Dialogs;
 using UnityEngine.UI;
 
 /// <summary>
-/// Disables every on-screen button, including attack, when the player enters.
+/// Disables the move, jump and attack buttons when the player enters.
 /// </summary>
 public class Trigger2 : MonoBehaviour
 {

@@ -4,7 +4,7 @@ using EZ.UI.Dialogs;
 using UnityEngine;
 
 /// <summary>
-/// Blinks the life-count arrow once the first time the player enters.
+/// Blinks the life-count arrow five times, the first time the player enters.
 /// </summary>
 public class Trigger3 : MonoBehaviour
 {
