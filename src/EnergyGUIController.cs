@@ -50,11 +50,6 @@ public class EnergyGUIController : MonoBehaviour {
         this.matrixActivated = matrixActivated;
         this.energyCollected = energyCollected;
 
-        // These three colours are never used below.
-        Color energyFull = new Color(1, 1, 1, 0.5411f);
-        Color energyEmpty = new Color(1, 1, 1, 0.2f);
-        Color energy = new Color(1, 1, 1, 0.7f);
-
         // This is the alpha for segments not yet earned, so they show faintly instead of
         // disappearing.
         float transparency = 0.15f;

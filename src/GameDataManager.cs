@@ -188,7 +188,6 @@ public class GameDataManager : MonoBehaviour {
         int coisUsed = 0;
         int xpCost = skill.incrementCost;
         int totalAvailableXP = PlayerPrefs.GetInt(UserDataManager.KEY_AVAILABLE_XP);
-        int totalAvailableXPFromCoins = getXPPointsFromCoins();
 
         Debug.Log("Need: " + xpCost);
 

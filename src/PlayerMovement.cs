@@ -603,8 +603,7 @@ public class PlayerMovement : MonoBehaviour, IPlayer
 			// about twice its nominal duration in real seconds.
 			if (matrixTimeLeft > 0) {
 				matrixTimeLeft -= Time.deltaTime;
-				float actualValue = matrixTimeLeft/matrixTimeTotal;
-				CONTROLS_MATRIX_progress.GetComponent<Image> ().fillAmount = actualValue;
+				CONTROLS_MATRIX_progress.fillAmount = matrixTimeLeft/matrixTimeTotal;
 
 				// The deactivation sound is played once, about 0.4 scaled seconds before the end,
 				// and the flag is reset on each activation.

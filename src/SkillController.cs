@@ -83,25 +83,25 @@ public class SkillController : MonoBehaviour {
 		case Enums.Skill.MAGIC_DURATION:
 			// The chosen skill object is shared from GameDataManager, so changes made elsewhere
 			// show here on the next refresh.
-			this.skill = this.skill = GameDataManager.getInstance().skill_magic_duration;
+			this.skill = GameDataManager.getInstance().skill_magic_duration;
 			break;
 		case Enums.Skill.AXE_DISTANCE:
-			this.skill = this.skill = GameDataManager.getInstance().skill_axe_distance;
+			this.skill = GameDataManager.getInstance().skill_axe_distance;
 			break;
 		case Enums.Skill.AXE_SPEED:
-			this.skill = this.skill = GameDataManager.getInstance().skill_axe_speed;
+			this.skill = GameDataManager.getInstance().skill_axe_speed;
 			break;
 		case Enums.Skill.INVISIBILITY:
-			this.skill = this.skill = GameDataManager.getInstance().skill_invisibility;
+			this.skill = GameDataManager.getInstance().skill_invisibility;
 			break;
 		case Enums.Skill.IMMORTALITY:
-			this.skill = this.skill = GameDataManager.getInstance().skill_immortality;
+			this.skill = GameDataManager.getInstance().skill_immortality;
 			break;
 		case Enums.Skill.LIFES_COUNT:
-			this.skill = this.skill = GameDataManager.getInstance().skill_lifes_count;
+			this.skill = GameDataManager.getInstance().skill_lifes_count;
 			break;
 		case Enums.Skill.JUMP_POWER:
-			this.skill = this.skill = GameDataManager.getInstance().skill_jump_power;
+			this.skill = GameDataManager.getInstance().skill_jump_power;
 			break;
 		}
 	}
