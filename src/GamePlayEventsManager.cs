@@ -44,7 +44,7 @@ public class GamePlayEventsManager : MonoBehaviour {
     public static CheckpointReachedEventDelegate  onCheckpointReached;
     public static NoMoreLifesEventDelegate onNoMoreLifes;
     public static LevelCompletedEventDelegate onLevelCompleted;
-    public static LevelCompletedEventDelegate onEnemyKilled;
+    public static EnemyKilledEventDelegate onEnemyKilled;
 
 
 
