@@ -23,7 +23,7 @@ public class EnemyController : MonoBehaviour
     public float runSpeed = 5.0f;
     public float walkSpeed = 1.0f;
     /// <summary>
-    /// Overwritten in Start by handleEnemySkill, so the inspector value never takes effect.
+    /// Overwritten in Start by handleEnemySkill, so the 0.5 here never takes effect.
     /// </summary>
     [Range(0.0f, 1.0f)] private float reactionDelay = 0.5f;
 

@@ -20,7 +20,7 @@ public class EnemyController2 : MonoBehaviour
     public float runSpeed = 5.0f;
     public float walkSpeed = 1.0f;
     /// <summary>
-    /// Replaced in Start by handleEnemySkill, so the inspector value has no effect.
+    /// Replaced in Start by handleEnemySkill, so the 0.5 here has no effect.
     /// </summary>
     [Range(0.0f, 1.0f)] private float reactionDelay = 0.5f;
 

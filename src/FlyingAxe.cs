@@ -59,7 +59,8 @@ public class FlyingAxe : MonoBehaviour {
 		// Once opacity reaches zero the axe freezes in place and is never destroyed here.
 		if (opacity > 0) {
 			if (startFading) {
-				// At 0.01 per frame the fade takes about 100 frames, independent of frame rate.
+				// At 0.01 per frame the fade takes about 100 frames, so its length in seconds follows
+				// the frame rate.
 				opacity -= 0.01f;
 				axeSpriteRenderer.color = new Color (1f, 1f, 1f, opacity);
 			}
